@@ -83,6 +83,7 @@ namespace IXNEVAN.Regions.BingUtil
 
             XmlDocument doc = new XmlDocument();
             doc.Load(webResponse.GetResponseStream());
+            webResponse.Close();
             return doc;            
         }
 

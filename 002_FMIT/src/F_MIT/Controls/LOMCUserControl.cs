@@ -168,7 +168,7 @@ namespace F_MIT.Controls
                 if (serviceHasReturned)
                 {
                     this.Invoke(new FMIT.UpdateLOMCMessageDelegate(SetStatus), new object[] { "Ready" });
-                    // This only repaints; the list items are reloaded only by Update.
+                    this.Invoke(updateLomcDelegate, new object[] { panelNumber, stateId });
                     RefreshLomcControl();
                 }
             }

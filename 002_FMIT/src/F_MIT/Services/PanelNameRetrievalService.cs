@@ -174,6 +174,7 @@ namespace F_MIT.Services
                 string bingQuery = string.Format("{0}", "query={0}%20{1}%20{2}%20{3}%20{4}&inclnb=1");
                 string queryString = string.Format(bingQuery, QueryStreetAddress.Replace(" ", "%20").ToString(), QueryCity.Replace(" ", "%20").ToString(), QueryState.ToString(), QueryZip.ToString(), "US");
                 SingleBingLocationQuery lookup = new SingleBingLocationQuery(BingMapsKey, new BingParameters(queryString), "nb-EN", "xml");
+                lookup.BaseURL = url;
                 BingLocation loc = lookup.Execute();
                 // When geocoding finds nothing, the result is the literal "0,0". This differs from
                 // the empty string returned when an exception occurs.
@@ -207,6 +208,7 @@ namespace F_MIT.Services
                 string queryString = string.Format("geometry={0}", latitudelongitude);
 
                 GISNFHLServiceLocationQuery lookup = new GISNFHLServiceLocationQuery(BingMapsKey, new GISNFHLServicesParameters(queryString), "nb-EN", "xml");				
+                lookup.BaseURL = FemaPanelLongitudeLatitudeFormat;
 
                 GISNFHLServiceLocation loc = lookup.Execute();
                 // A null result throws here, and the catch below turns that into an empty string.
@@ -286,7 +288,7 @@ namespace F_MIT.Services
             // = 30.26.
             float deg = Math.Abs(meridian.Degrees) + Math.Abs(meridian.Minutes) / 60f + Math.Abs(meridian.Seconds) / 3600f;
 
-            if (meridian.Direction == "East" || meridian.Direction == "South")
+            if (meridian.Direction == "West" || meridian.Direction == "South")
                 deg = -deg;
 
             if (meridian.Degrees < 0)

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using F_MIT.Controls;
+using F_MIT.Services;
+using IXNEVAN.Regions.BingUtil;
+using Xunit;
+
+namespace FMIT.Tests
+{
+    [Collection("StandIn")]
+    public class WebLookupTests
+    {
+        private static string BingBaseURL
+        {
+            get { return F_MIT.Properties.Settings.Default.BingLocationQueryBaseURL; }
+        }
+
+        [Fact]
+        public void AddressQueryFindsItsPoint()
+        {
+            var query = new SingleBingLocationQuery(PanelNameRetrievalService.BingMapsKey, "query=1%20Main%20St%20Houston%20TX%2077002%20US&inclnb=1") { BaseURL = BingBaseURL };
+            BingLocation location = query.Execute();
+            Assert.Equal("-95.3585%2c29.7633", location.ToString());
+            Assert.Equal("77002", location.PostalCode);
+
+            var unknown = new SingleBingLocationQuery(PanelNameRetrievalService.BingMapsKey, "query=9%20Nowhere%20Rd%20Austin%20TX%2078701%20US") { BaseURL = BingBaseURL };
+            Assert.Null(unknown.Execute());
+        }
+
+        [Fact]
+        public void ErrorStatusThrows()
+        {
+            var query = new SingleBingLocationQuery(PanelNameRetrievalService.BingMapsKey, "inclnb=1") { BaseURL = BingBaseURL };
+            Assert.ThrowsAny<Exception>(() => query.Execute());
+        }
+
+        [Fact]
+        public void DegreesMinutesSecondsWestFindTheirPanel()
+        {
+            var service = new PanelNameRetrievalService();
+            var latitude = new Meridian { Degrees = 29, Minutes = 45, Seconds = 36, Direction = "North" };
+            Assert.Equal("48201C0690L", service.GetPanelNameFromLatitudeLongitude(latitude, new Meridian { Degrees = 95, Minutes = 21, Seconds = 36, Direction = "West" }, false, null));
+            // East of Greenwich the same numbers fall in no panel.
+            Assert.Equal("", service.GetPanelNameFromLatitudeLongitude(latitude, new Meridian { Degrees = 95, Minutes = 21, Seconds = 36, Direction = "East" }, false, null));
+        }
+
+        [Fact]
+        public void UpdateLOMCsDownloadsAndListsThem()
+        {
+            string folder = Path.Combine(Form1.GetPanelDirectory(), "48201C0690L");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+
+            using (var control = new LOMCUserControl())
+            {
+                control.CreateControl();
+                control.Update("48201C0690L", "48");
+                ListView list = control.Controls.OfType<ListView>().Single();
+                Assert.Empty(list.Items);
+
+                // What the Update LOMCs button runs once its worker completes.
+                typeof(LOMCUserControl).GetMethod("UpdateLOMCsServiceThread", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
+
+                Assert.Equal(new[] { "19-06-1234A", "20-06-2871A" }, list.Items.Cast<ListViewItem>().Select(item => item.Text));
+                Assert.Equal(2, new LOMCRetrievalService().GetExistingLOMCList("48201C0690L").Count);
+                Assert.StartsWith("%PDF", File.ReadAllText(Path.Combine(folder, "19-06-1234A.pdf")));
+            }
+        }
+    }
+}
