@@ -27,6 +27,7 @@ namespace FMIT
         private System.Windows.Forms.RadioButton rbPortrait;
         private System.Windows.Forms.Button btnPrint;
         private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Button btnPreview;
         private System.Windows.Forms.GroupBox grpSize;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label1;
@@ -398,26 +399,26 @@ namespace FMIT
                     if (rbEightByEleven.Checked)
                     {
                         // PaperSize takes hundredths of an inch, so 850 x 1100 is 8.5" x 11".
-                        e.PageSettings.PaperSize = new PaperSize("Letter", 850, 1100);
+                        e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Letter", 850, 1100);
                     }
                     else if (rbElevenBySeventeen.Checked)
                     {
-                        e.PageSettings.PaperSize = new PaperSize("Ledger", 1100, 1700);
+                        e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Ledger", 1100, 1700);
                     }
                     else if (rbCSize.Checked)
                     {
-                        e.PageSettings.PaperSize = new PaperSize("Custom", 1700, 2200); //(17 x 22")
+                        e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", 1700, 2200); //(17 x 22")
                     }
                     else if (rbDSize.Checked)
                     {
-                        e.PageSettings.PaperSize = new PaperSize("Custom", 2200, 3400); //(22 x 34")
+                        e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", 2200, 3400); //(22 x 34")
                     }
                     else
                     {
                         //Custom size
                         int width = (int)((decimal)GetSelectedSize().Width * 100M);
                         int height = (int)((decimal)GetSelectedSize().Height * 100M);
-                        e.PageSettings.PaperSize = new PaperSize("Custom", width, height);
+                        e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", width, height);
                     }
                 }
                 else
@@ -425,7 +426,7 @@ namespace FMIT
                     //Custom size
                     int width = (int)((decimal)udWidth.Value * 100M);
                     int height = (int)((decimal)udHeight.Value * 100M);
-                    e.PageSettings.PaperSize = new PaperSize("Custom", width, height);
+                    e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", width, height);
                 }
             }
             catch (Exception ex)
@@ -582,6 +583,7 @@ namespace FMIT
             this.rbPortrait = new System.Windows.Forms.RadioButton();
             this.btnPrint = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
+            this.btnPreview = new System.Windows.Forms.Button();
             this.grpSize = new System.Windows.Forms.GroupBox();
             this.udHeight = new System.Windows.Forms.NumericUpDown();
             this.udWidth = new System.Windows.Forms.NumericUpDown();
@@ -686,6 +688,16 @@ namespace FMIT
             this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
+            // 
+            // btnPreview
+            // 
+            this.btnPreview.Location = new System.Drawing.Point(193, 258);
+            this.btnPreview.Name = "btnPreview";
+            this.btnPreview.Size = new System.Drawing.Size(66, 28);
+            this.btnPreview.TabIndex = 8;
+            this.btnPreview.Text = "Preview";
+            this.btnPreview.UseVisualStyleBackColor = true;
+            this.btnPreview.Click += new System.EventHandler(this.btnPreview_Click);
             // 
             // grpSize
             // 
@@ -878,6 +890,7 @@ namespace FMIT
             this.Controls.Add(this.lblImageSize);
             this.Controls.Add(this.grpSize);
             this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.btnPreview);
             this.Controls.Add(this.chkFitToPage);
             this.Controls.Add(this.btnPrint);
             this.Controls.Add(this.grpOrientation);

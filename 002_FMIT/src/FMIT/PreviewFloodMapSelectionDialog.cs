@@ -399,19 +399,19 @@ namespace FMIT
 			{
 				if (rbEightByEleven.Checked)
 				{
-					e.PageSettings.PaperSize = new PaperSize("Letter", 850, 1100);
+					e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Letter", 850, 1100);
 				}
 				else if (rbElevenBySeventeen.Checked)
 				{
-					e.PageSettings.PaperSize = new PaperSize("Ledger", 1100, 1700);
+					e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Ledger", 1100, 1700);
 				}
 				else if (rbCSize.Checked)
 				{
-					e.PageSettings.PaperSize = new PaperSize("Custom", 1700, 2200);
+					e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", 1700, 2200);
 				}
 				else if (rbDSize.Checked)
 				{
-					e.PageSettings.PaperSize = new PaperSize("Custom", 2200, 3400);
+					e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", 2200, 3400);
 				}
 				else
 				{
@@ -419,7 +419,7 @@ namespace FMIT
 					// becomes 2587.
 					int width = (int)((decimal)GetSelectedSize().Width * 100.0m);
 					int height = (int)((decimal)GetSelectedSize().Height * 100.0m);
-					e.PageSettings.PaperSize = new PaperSize("Custom", width, height);
+					e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", width, height);
 				}
 			}
 			catch (System.Exception ex)

@@ -33,8 +33,8 @@ namespace FMIT
             // other value starts at the splash screen.
             StreamReader sr= File.OpenText(System.Windows.Forms.Application.StartupPath + "\\fmit.cfg");
             string s = sr.ReadLine();
-            m_iPreference=Convert.ToInt32(s);
             sr.Close();
+            m_iPreference=Convert.ToInt32(s);
         }
         catch
         {

@@ -10,7 +10,7 @@ using System.Drawing;
 namespace FMIT
 {
     using DTI.ImageMan.Codecs;
-    using FMIT.Views;
+    using F_MIT.Views;
     using System.Diagnostics;
     using System.IO;
 
