@@ -50,10 +50,12 @@ namespace DTI.ImageMan.Core
         /// </summary>
         public static void DrawScaled(Graphics g, Image image, Rectangle dest, Rectangle src, bool highQuality)
         {
-            InterpolationMode old = g.InterpolationMode;
+            GraphicsState state = g.Save();
+            // Clipped to dest: a printer's surface would otherwise spread the image's edge pixels.
+            g.SetClip(dest, CombineMode.Intersect);
             g.InterpolationMode = highQuality ? InterpolationMode.HighQualityBicubic : InterpolationMode.NearestNeighbor;
             g.DrawImage(image, dest, src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel);
-            g.InterpolationMode = old;
+            g.Restore(state);
         }
 
         /// <summary>
