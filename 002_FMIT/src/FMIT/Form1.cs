@@ -168,19 +168,24 @@ namespace FMIT
         }
 
         /// <summary>
-        /// A copy of part of the shown page, at the page's resolution.
+        /// Copies of parts of the shown page, at the page's resolution, cut from one copy of it.
         /// </summary>
-        private ImImage Crop(Rectangle area)
+        private ImImage[] Crop(params Rectangle[] areas)
         {
+            ImImage[] parts = new ImImage[areas.Length];
             using (Bitmap page = _image.GetBitmapImage())
             {
-                area.Intersect(new Rectangle(0, 0, page.Width, page.Height));
-                using (Bitmap part = page.Clone(area, page.PixelFormat))
+                for (int i = 0; i < areas.Length; i++)
                 {
-                    part.SetResolution(_image.Resolution.X, _image.Resolution.Y);
-                    return new ImImage(part);
+                    Rectangle area = Rectangle.Intersect(areas[i], new Rectangle(0, 0, page.Width, page.Height));
+                    using (Bitmap part = page.Clone(area, page.PixelFormat))
+                    {
+                        part.SetResolution(_image.Resolution.X, _image.Resolution.Y);
+                        parts[i] = new ImImage(part);
+                    }
                 }
             }
+            return parts;
         }
 
         private SizeF InchesOf(Rectangle bounds)
@@ -208,15 +213,16 @@ namespace FMIT
             Size dimensions = new Size((int)(page.Width * vres), (int)(page.Height * vres));
 
             PreviewFirmetteDialog dialog = new PreviewFirmetteDialog(new PrintDocument(), sizeMap, dimensions, _paperSize, vres, _pages.Count);
-            dialog.FirmetteView.Images.Add(Crop(firmetteArea.Bounds));
-            dialog.NorthArrowView.Images.Add(Crop(northArrow.Bounds));
-            dialog.TitleBlockView.Images.Add(Crop(titleBlock.Bounds));
+            ImImage[] parts = Crop(firmetteArea.Bounds, northArrow.Bounds, titleBlock.Bounds);
+            dialog.FirmetteView.Images.Add(parts[0]);
+            dialog.NorthArrowView.Images.Add(parts[1]);
+            dialog.TitleBlockView.Images.Add(parts[2]);
             return dialog;
         }
 
         internal PreviewFloodMapSelectionDialog CreatePreviewFloodMapSelectionDialog()
         {
-            return new PreviewFloodMapSelectionDialog(Crop(printArea), _colorDepth, _panelName);
+            return new PreviewFloodMapSelectionDialog(Crop(printArea)[0], _colorDepth, _panelName);
         }
 
         #region Control events
