@@ -34,9 +34,7 @@ namespace DTI.ImageMan.Codecs
         {
             byte[] b = new byte[8];
             stream.Position = 0;
-            int n = 0, read;
-            while (n < b.Length && (read = stream.Read(b, n, b.Length - n)) > 0)
-                n += read;
+            int n = ImDecoder.ReadFully(stream, b);
             stream.Position = 0;
             // GIF8, JPEG SOI, the PNG signature, then little- and big-endian TIFF.
             string hex = BitConverter.ToString(b, 0, n);
@@ -140,6 +138,17 @@ namespace DTI.ImageMan.Codecs
         {
             CloseImage();
             _stream = null;
+        }
+
+        /// <summary>
+        /// Reads until the buffer is full or the stream ends; gives the count read.
+        /// </summary>
+        internal static int ReadFully(Stream stream, byte[] buffer)
+        {
+            int done = 0, read;
+            while (done < buffer.Length && (read = stream.Read(buffer, done, buffer.Length - done)) > 0)
+                done += read;
+            return done;
         }
 
         private Image OpenImage()
@@ -247,10 +256,7 @@ namespace DTI.ImageMan.Codecs
         {
             byte[] buffer = new byte[length];
             stream.Position = position;
-            int done = 0, read;
-            while (done < length && (read = stream.Read(buffer, done, length - done)) > 0)
-                done += read;
-            if (done < length)
+            if (ReadFully(stream, buffer) < length)
                 throw new EndOfStreamException();
             return buffer;
         }
