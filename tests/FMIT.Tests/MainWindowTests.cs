@@ -94,7 +94,7 @@ namespace FMIT.Tests
                 form.OpenPanel(file);
 
                 Assert.False(Item(form, "cboPage").Visible);
-                Assert.Equal("FIRMette - 48201C0695L", form.Text);
+                Assert.Equal("FMIT - 48201C0695L", form.Text);
                 // The colour title block is 4.75 x 8.25 inches at 96 dpi.
                 Assert.Equal(new Rectangle(1444, 458, 456, 792), form.titleBlock.Bounds);
             }

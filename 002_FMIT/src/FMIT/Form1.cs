@@ -74,7 +74,7 @@ namespace FMIT
                 _pages = pages;
                 _panelName = Path.GetFileNameWithoutExtension(fileName);
                 _colorDepth = Path.GetExtension(fileName).ToLower() == ".png" ? ColorDepth.Color : ColorDepth.BlackandWhite;
-                Text = "FIRMette - " + _panelName;
+                Text = "FMIT - " + _panelName;
 
                 cboPage.Items.Clear();
                 for (int i = 0; i < pages.Count; i++)

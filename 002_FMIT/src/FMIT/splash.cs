@@ -79,7 +79,7 @@ namespace FMIT
             this.lblWelcome.Name = "lblWelcome";
             this.lblWelcome.Size = new System.Drawing.Size(400, 50);
             this.lblWelcome.TabIndex = 0;
-            this.lblWelcome.Text = "FIRMette - Desktop";
+            this.lblWelcome.Text = "FMIT";
             this.lblWelcome.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // btnStart
@@ -88,7 +88,7 @@ namespace FMIT
             this.btnStart.Name = "btnStart";
             this.btnStart.Size = new System.Drawing.Size(140, 30);
             this.btnStart.TabIndex = 1;
-            this.btnStart.Text = "Start FIRMette";
+            this.btnStart.Text = "Start FMIT";
             this.btnStart.UseVisualStyleBackColor = true;
             this.btnStart.Click += new System.EventHandler(this.btnStart_Click);
             // 
@@ -124,7 +124,7 @@ namespace FMIT
             this.MinimizeBox = false;
             this.Name = "splash";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "FIRMette - Desktop";
+            this.Text = "FMIT";
             this.ResumeLayout(false);
             this.PerformLayout();
         }
