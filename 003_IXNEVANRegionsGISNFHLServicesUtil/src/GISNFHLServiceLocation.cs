@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace IXNEVAN.Regions.GIS.NFHLServicesUtil
 {
     /// <summary>
@@ -9,15 +7,8 @@ namespace IXNEVAN.Regions.GIS.NFHLServicesUtil
     {
         /// <summary>FIRM panel number (FIRM_PAN), such as "48201C0385L"</summary>
         public string FirmPanel { get; set; }
-        /// <summary>Every attribute of the panel feature, as text</summary>
-        public IDictionary<string, string> Attributes { get; set; }
 
-        public GISNFHLServiceLocation()
-        {
-            Attributes = new Dictionary<string, string>();
-        }
-
-        public GISNFHLServiceLocation(string _firmPanel) : this()
+        public GISNFHLServiceLocation(string _firmPanel)
         {
             this.FirmPanel = _firmPanel;
         }

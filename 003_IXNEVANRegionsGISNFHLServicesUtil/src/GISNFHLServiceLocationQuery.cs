@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Web.Script.Serialization;
@@ -21,7 +20,6 @@ namespace IXNEVAN.Regions.GIS.NFHLServicesUtil
         public GISNFHLServicesParameters Parameters { get; private set; }
         public string Culture { get; private set; }
         public string Output { get; private set; }
-        public string ResponseJSON { get; private set; }
 
         /// <summary>
         /// Initialising Ctor. Unlike BingMapBase a blank key is accepted, as none is needed.
@@ -50,18 +48,19 @@ namespace IXNEVAN.Regions.GIS.NFHLServicesUtil
         /// <returns>The first panel holding the point, or null when none does</returns>
         public GISNFHLServiceLocation Execute()
         {
+            string responseJSON;
             HttpWebRequest webRequest = WebRequest.Create(URL) as HttpWebRequest;
             using (WebResponse webResponse = webRequest.GetResponse())
             using (StreamReader reader = new StreamReader(webResponse.GetResponseStream()))
             {
-                ResponseJSON = reader.ReadToEnd();
+                responseJSON = reader.ReadToEnd();
             }
 
             // Objects come back as Dictionary<string, object>, arrays as object[].
-            var result = new JavaScriptSerializer().DeserializeObject(ResponseJSON) as Dictionary<string, object>;
+            var result = new JavaScriptSerializer().DeserializeObject(responseJSON) as Dictionary<string, object>;
             if (result == null || result.ContainsKey("error"))
             {
-                throw new Exception("GISNFHLServiceLocationQuery: '" + ResponseJSON + "'. Query = '" + this.URL + "'");
+                throw new Exception("GISNFHLServiceLocationQuery: '" + responseJSON + "'. Query = '" + this.URL + "'");
             }
 
             object features;
@@ -74,12 +73,7 @@ namespace IXNEVAN.Regions.GIS.NFHLServicesUtil
                 {
                     continue;
                 }
-                var location = new GISNFHLServiceLocation(Convert.ToString(attributes["FIRM_PAN"]));
-                foreach (var kv in attributes)
-                {
-                    location.Attributes[kv.Key] = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-                }
-                return location;
+                return new GISNFHLServiceLocation(Convert.ToString(attributes["FIRM_PAN"]));
             }
             return null;
         }
