@@ -51,10 +51,20 @@ namespace DTI.ImageMan.Core
         public static void DrawScaled(Graphics g, Image image, Rectangle dest, Rectangle src, bool highQuality)
         {
             GraphicsState state = g.Save();
+            RectangleF to = dest;
+            // A printer's surface (page unit Display, no visible clip bounds) draws images 96/72
+            // too large and shifted in hundredths of an inch; in points they land in place.
+            if (g.PageUnit == GraphicsUnit.Display && g.VisibleClipBounds.IsEmpty)
+            {
+                g.PageUnit = GraphicsUnit.Point;
+                to = new RectangleF(dest.X * 0.72f, dest.Y * 0.72f, dest.Width * 0.72f, dest.Height * 0.72f);
+            }
             // Clipped to dest: a printer's surface would otherwise spread the image's edge pixels.
-            g.SetClip(dest, CombineMode.Intersect);
+            g.SetClip(to, CombineMode.Intersect);
             g.InterpolationMode = highQuality ? InterpolationMode.HighQualityBicubic : InterpolationMode.NearestNeighbor;
-            g.DrawImage(image, dest, src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel);
+            // Given as corners: to a rectangle as wide (or as high) as src, libgdiplus copies the
+            // pixels unscaled in the other direction too.
+            g.DrawImage(image, new[] { to.Location, new PointF(to.Right, to.Top), new PointF(to.Left, to.Bottom) }, src, GraphicsUnit.Pixel);
             g.Restore(state);
         }
 
