@@ -95,6 +95,8 @@ namespace FMIT
 
             printDocument1.PrintPage += printDocument1_PrintPage;
             printDocument1.QueryPageSettings += printDocument1_QueryPageSettings;
+            // Mono makes the printer's page from DefaultPageSettings before any QueryPageSettings.
+            printDocument1.BeginPrint += (sender, e) => printDocument1_QueryPageSettings(sender, new QueryPageSettingsEventArgs(printDocument1.DefaultPageSettings));
         }
 
         /// <summary>

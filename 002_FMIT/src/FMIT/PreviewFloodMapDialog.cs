@@ -91,6 +91,8 @@ namespace FMIT
             this._colorDepth = colorDepth;
             this._panelName = panelName;
             InitializeComponent();
+            // Mono makes the printer's page from DefaultPageSettings before any QueryPageSettings.
+            printDocument1.BeginPrint += (sender, e) => printDocument1_QueryPageSettings(sender, new QueryPageSettingsEventArgs(printDocument1.DefaultPageSettings));
         }
 
         private void ExtractPortraitAndLandscapeThumbnail()

@@ -60,6 +60,8 @@ namespace FMIT
 			_colorDepth = colorDepth;
 			_panelName = panelName;
 			InitializeComponent();
+			// Mono makes the printer's page from DefaultPageSettings before any QueryPageSettings.
+			printDocument1.BeginPrint += (sender, e) => printDocument1_QueryPageSettings(sender, new QueryPageSettingsEventArgs(printDocument1.DefaultPageSettings));
 		}
 
 		private void ExtractPortraitAndLandscapeThumbnail()
