@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using F_MIT.Views;
@@ -15,7 +16,8 @@ namespace FMIT.Tests
         private static readonly string ConfigFile = Application.StartupPath + "\\fmit.cfg";
 
         /// <summary>
-        /// Runs Program.Main and gives the type of the window it opens, closing it at once.
+        /// Runs Program.Main and gives the type of the window it opens, closing it at once. (Mono
+        /// keeps the hidden status window of a print preview among the open forms.)
         /// </summary>
         private static Type RunProgram()
         {
@@ -23,11 +25,12 @@ namespace FMIT.Tests
             EventHandler idle = null;
             idle = (sender, e) =>
             {
-                if (Application.OpenForms.Count == 0)
+                Form window = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Visible);
+                if (window == null)
                     return;
                 Application.Idle -= idle;
-                shown = Application.OpenForms[0].GetType();
-                Application.OpenForms[0].Close();
+                shown = window.GetType();
+                window.Close();
             };
             Application.Idle += idle;
             typeof(Form1).Assembly.GetType("FMIT.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using PdfSharp.Pdf.IO;
@@ -50,6 +51,36 @@ namespace FMIT.Tests
                     Assert.Equal(Color.Lime.ToArgb(), At(page, size, 700, 200).ToArgb());
                     Assert.Equal(Color.Blue.ToArgb(), At(page, size, 700, 550).ToArgb());
                     Assert.True(AnyDark(page, size, new Rectangle(668, 745, 150, 40)));
+                });
+            }
+        }
+
+        /// <summary>
+        /// The number of the newest job CUPS has had ("PDF-12 root 6144 ..." gives 12), 0 if none.
+        /// </summary>
+        private static int LastPrinterJob()
+        {
+            using (var lpstat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("lpstat", "-W all -o") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string jobs = lpstat.StandardOutput.ReadToEnd();
+                lpstat.WaitForExit();
+                return jobs.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line => int.Parse(line.Split(' ')[0].Split('-').Last())).DefaultIfEmpty(0).Max();
+            }
+        }
+
+        [Fact]
+        public void ExcerptPrintedAfterPrintPreviewReachesThePrinter()
+        {
+            using (Form1 form = OpenPanel())
+            {
+                WhenShown<PreviewFirmetteDialog>(() => Item(form, "printToolStripButton").PerformClick(), dialog =>
+                {
+                    // The preview renders the pages when it is painted.
+                    WhenShown<PrintPreviewDialog>(() => ((Button)dialog.Controls["btnPrintPreview"]).PerformClick(), preview => preview.Controls.OfType<PrintPreviewControl>().Single().Refresh());
+                    int lastJob = LastPrinterJob();
+                    // The print dialog is the newest form; its OK prints.
+                    WhenShown<Form>(() => ((Button)dialog.Controls["btnPrint"]).PerformClick(), printDialog => ((Button)printDialog.AcceptButton).PerformClick());
+                    Assert.Equal(lastJob + 1, LastPrinterJob());
                 });
             }
         }

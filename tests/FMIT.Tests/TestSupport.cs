@@ -130,8 +130,8 @@ namespace FMIT.Tests
         }
 
         /// <summary>
-        /// Runs action on the first form of type T that opens while open runs (a modal dialog),
-        /// then closes that form.
+        /// Runs action on the newest form of type T once open has opened a modal dialog, then
+        /// closes that form.
         /// </summary>
         public static void WhenShown<T>(Action open, Action<T> action) where T : Form
         {
@@ -139,7 +139,7 @@ namespace FMIT.Tests
             EventHandler idle = null;
             idle = (sender, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                T form = Application.OpenForms.OfType<T>().LastOrDefault();
                 if (form == null || done)
                     return;
                 done = true;

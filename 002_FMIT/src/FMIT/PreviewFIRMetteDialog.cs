@@ -516,7 +516,11 @@ namespace FMIT
 
         private void btnPrintPreview_Click(object sender, EventArgs e)
         {
+            // Mono's preview leaves its own controller on the document, so the next Print would
+            // render into a preview again.
+            PrintController printController = printDocument1.PrintController;
             printPreviewDialog1.ShowDialog();
+            printDocument1.PrintController = printController;
         }
 
         protected override void Dispose(bool disposing)

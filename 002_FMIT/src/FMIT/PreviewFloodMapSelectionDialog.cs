@@ -436,7 +436,11 @@ namespace FMIT
 		private void btnPreview_Click_1(object sender, EventArgs e)
 		{
 			printPreviewDialog1.Document = printDocument1;
+			// Mono's preview leaves its own controller on the document, so the next Print would
+			// render into a preview again.
+			PrintController printController = printDocument1.PrintController;
 			printPreviewDialog1.ShowDialog();
+			printDocument1.PrintController = printController;
 		}
 
 
