@@ -52,8 +52,9 @@ namespace DTI.ImageMan.Core
         {
             GraphicsState state = g.Save();
             RectangleF to = dest;
-            // A printer's surface (page unit Display, no visible clip bounds) draws images 96/72
-            // too large and shifted in hundredths of an inch; in points they land in place.
+            // On a printer's surface (page unit Display, empty visible clip bounds) libgdiplus
+            // draws images 96/72 too large and shifted; given in points (hundredths of an inch
+            // times 0.72) they land in place.
             if (g.PageUnit == GraphicsUnit.Display && g.VisibleClipBounds.IsEmpty)
             {
                 g.PageUnit = GraphicsUnit.Point;
