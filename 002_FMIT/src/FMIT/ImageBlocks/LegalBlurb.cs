@@ -53,6 +53,12 @@ namespace FMIT.ImageBlocks
 		public void Draw(Graphics g, int x, int y, int width, int height)
 		{
 			 RectangleF rectf = new RectangleF(x, y, width, height);
+			 // On a printer's surface libgdiplus places text in points, so the rectangle is given in points.
+			 if (g.PageUnit == GraphicsUnit.Display && g.VisibleClipBounds.IsEmpty)
+			 {
+				 g.PageUnit = GraphicsUnit.Point;
+				 rectf = new RectangleF(x * 0.72f, y * 0.72f, width * 0.72f, height * 0.72f);
+			 }
 			 // The text wraps within the rectangle, and whatever does not fit is clipped.
 			 g.DrawString(_text, _font, Brushes.Black, rectf);
 		}
