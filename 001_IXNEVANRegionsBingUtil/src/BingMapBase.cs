@@ -79,12 +79,13 @@ namespace IXNEVAN.Regions.BingUtil
             HttpWebRequest webRequest = WebRequest.Create(URL) as HttpWebRequest;
             // GetResponse throws a WebException on an error status, so no document is returned
             // then.
-            HttpWebResponse webResponse = webRequest.GetResponse() as HttpWebResponse;
-
-            XmlDocument doc = new XmlDocument();
-            doc.Load(webResponse.GetResponseStream());
-            webResponse.Close();
-            return doc;            
+            // The response is closed even when the answer is no XML, so its connection is freed.
+            using (HttpWebResponse webResponse = webRequest.GetResponse() as HttpWebResponse)
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(webResponse.GetResponseStream());
+                return doc;
+            }
         }
 
         #endregion Public methods        

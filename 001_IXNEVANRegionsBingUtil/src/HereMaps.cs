@@ -46,7 +46,7 @@ namespace IXNEVAN.Regions.BingUtil
             // Only Location elements whose MatchCode is exactly 'Good' are kept. An empty result
             // yields a list with Count 0, not null, so the null test alone does not reject it.
             var nodeList = result.SelectNodes("//rest:Location/rest:MatchCode[.='Good']/parent::node()", nsmgr);
-            if (nodeList == null || nodeList.Count > 1)
+            if (nodeList == null || nodeList.Count == 0)
             {
                 return null;
             }

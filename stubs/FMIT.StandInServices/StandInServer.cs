@@ -26,7 +26,7 @@ namespace FMIT.StandIn
         {
             foreach (var f in File.ReadAllLines(dataFile).Select(line => line.Trim().Split('|')))
             {
-                if (f[0] == "A" && f.Length == 7)
+                if (f[0] == "A" && (f.Length == 7 || f.Length == 8))
                     places.Add(f);
                 else if (f[0] == "P" && f.Length == 7)
                     panels.Add(new Panel { Name = f[1], W = D(f[2]), S = D(f[3]), E = D(f[4]), N = D(f[5]), Lomcs = f[6].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) });
@@ -90,7 +90,7 @@ namespace FMIT.StandIn
             {
                 var text = a[1] + ", " + a[2] + ", " + a[3] + " " + a[4];
                 return X("Location", X("Name", text), X("Point", X("Latitude", a[5]), X("Longitude", a[6])),
-                    X("Address", X("FormattedAddress", text), X("PostalCode", a[4])), X("Confidence", "High"), X("MatchCode", "Good"));
+                    X("Address", X("FormattedAddress", text), X("PostalCode", a[4])), X("Confidence", a.Length > 7 ? a[7] : "High"), X("MatchCode", "Good"));
             });
             var xml = X("Response", X("StatusCode", status), X("StatusDescription", status == 200 ? "OK" : status == 401 ? "Unauthorized" : "Bad Request"),
                 X("ResourceSets", X("ResourceSet", X("Resources", found))));

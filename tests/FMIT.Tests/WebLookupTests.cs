@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using F_MIT.Controls;
 using F_MIT.Services;
 using IXNEVAN.Regions.BingUtil;
@@ -28,13 +29,23 @@ namespace FMIT.Tests
 
             var unknown = new SingleBingLocationQuery(PanelNameRetrievalService.BingMapsKey, "query=9%20Nowhere%20Rd%20Austin%20TX%2078701%20US") { BaseURL = BingBaseURL };
             Assert.Null(unknown.Execute());
+
+            // Two good matches, of which only the first has high confidence.
+            var twoMatches = new SingleBingLocationQuery(PanelNameRetrievalService.BingMapsKey, "query=100%20Oak%20Hollow%20Dr%20Sugar%20Land%20TX%2077479%20US&inclnb=1") { BaseURL = BingBaseURL };
+            Assert.Equal("-95.635%2c29.581", twoMatches.Execute().ToString());
         }
 
         [Fact]
-        public void ErrorStatusThrows()
+        public void ErrorStatusOrAnswerThatIsNoXmlThrows()
         {
             var query = new SingleBingLocationQuery(PanelNameRetrievalService.BingMapsKey, "inclnb=1") { BaseURL = BingBaseURL };
             Assert.ThrowsAny<Exception>(() => query.Execute());
+
+            // The LOMC search answers JSON. Mono keeps two connections to a server, so a third
+            // query times out if the earlier responses are left open.
+            var notXml = new BingMapBase(PanelNameRetrievalService.BingMapsKey, new BingParameters("query=x"), "en-US", "xml") { BaseURL = BingBaseURL.Replace("REST/v1/Locations", "lomc/search") };
+            for (int i = 0; i < 3; i++)
+                Assert.Throws<XmlException>(() => notXml.Execute());
         }
 
         [Fact]
