@@ -1,13 +1,14 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using F_MIT.Controls;
 using F_MIT.Services;
 using IXNEVAN.Regions.BingUtil;
 using Xunit;
+using static FMIT.Tests.TestSupport;
 
 namespace FMIT.Tests
 {
@@ -72,8 +73,18 @@ namespace FMIT.Tests
                 ListView list = control.Controls.OfType<ListView>().Single();
                 Assert.Empty(list.Items);
 
-                // What the Update LOMCs button runs once its worker completes.
-                typeof(LOMCUserControl).GetMethod("UpdateLOMCsServiceThread", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
+                // Update LOMCs clicked twice: the second click leaves the running update alone,
+                // and the service is called in the worker, which is still busy when it is done.
+                var worker = (BackgroundWorker)Field(control, "UpdateLomcBackgroundWorker");
+                var status = (ToolStripStatusLabel)Field(control, "tsStatus");
+                bool busyWhenReady = false;
+                status.TextChanged += (sender, e) => busyWhenReady |= status.Text == "Ready" && worker.IsBusy;
+                Raise(control, "btnUpdate_Click", EventArgs.Empty);
+                Raise(control, "btnUpdate_Click", EventArgs.Empty);
+                for (DateTime end = DateTime.Now.AddSeconds(30); worker.IsBusy && DateTime.Now < end; )
+                    Application.DoEvents();
+                Assert.True(busyWhenReady);
+                Assert.Equal("Ready", status.Text);
 
                 Assert.Equal(new[] { "19-06-1234A", "20-06-2871A" }, list.Items.Cast<ListViewItem>().Select(item => item.Text));
                 Assert.Equal(2, new LOMCRetrievalService().GetExistingLOMCList("48201C0690L").Count);

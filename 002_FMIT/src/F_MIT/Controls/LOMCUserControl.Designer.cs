@@ -119,7 +119,7 @@ namespace F_MIT.Controls
             this.contextMenuLOMCs.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
-            this.UpdateLomcBackgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.UpdateLomcBackgroundWorker_RunWorkerCompleted);
+            this.UpdateLomcBackgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.UpdateLomcBackgroundWorker_DoWork);
         }
     }
 }

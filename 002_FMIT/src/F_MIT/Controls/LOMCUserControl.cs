@@ -134,19 +134,22 @@ namespace F_MIT.Controls
 
         private void btnUpdate_Click(object sender, EventArgs e)
         {
+            // A second click while the worker is still busy leaves the running update alone.
+            if (UpdateLomcBackgroundWorker.IsBusy)
+                return;
+
             // give it immediate feedback that the button has been clicked
             string cachedStatus = "Loading...";
             SetStatus(cachedStatus);
                                   
-            // A second click while the worker is still busy makes RunWorkerAsync throw.
             UpdateLomcBackgroundWorker.RunWorkerAsync();  
         }
 
         /// <summary>
-        /// Because the worker is started from the UI thread, this handler runs on that thread, so
-        /// the service call below blocks the UI until it returns.
+        /// Runs on the worker's thread, so the service call below leaves the UI free; the status
+        /// and the list are set through Invoke.
         /// </summary>
-        private void UpdateLomcBackgroundWorker_RunWorkerCompleted(object sender, EventArgs e)
+        private void UpdateLomcBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             //update lomcs
             UpdateLOMCsServiceThread();
@@ -164,12 +167,15 @@ namespace F_MIT.Controls
                 FMIT.UpdateLOMCsDelegate updateLomcDelegate = new FMIT.UpdateLOMCsDelegate(Update);
                 bool serviceHasReturned = lomcService.UpdateLOMCsInService(panelNumber, stateId);
 
-                // When the service returns false, the status stays at "Loading...".
                 if (serviceHasReturned)
                 {
                     this.Invoke(new FMIT.UpdateLOMCMessageDelegate(SetStatus), new object[] { "Ready" });
                     this.Invoke(updateLomcDelegate, new object[] { panelNumber, stateId });
-                    RefreshLomcControl();
+                    this.Invoke(new MethodInvoker(RefreshLomcControl));
+                }
+                else
+                {
+                    this.Invoke(new FMIT.UpdateLOMCMessageDelegate(SetWarning), new object[] { "LOMCs Not Updated" });
                 }
             }
             else
