@@ -102,6 +102,7 @@ namespace FMIT.Tests
                 Assert.Equal(792, pdf.Pages[0].Width.Point, 0);
                 Assert.Equal(612, pdf.Pages[0].Height.Point, 0);
             }
+
         }
 
         [Fact]
@@ -119,6 +120,8 @@ namespace FMIT.Tests
                     // area about a third of the way down), the panel number near the foot.
                     Assert.True(AnyDark(page, size, new Rectangle(200, 30, 450, 80)));
                     Assert.Equal(Color.Red.ToArgb(), At(page, size, 270, 325).ToArgb());
+                    // The 8.5 inch wide page image keeps its half inch: the map's right edge.
+                    Assert.Equal(Color.Red.ToArgb(), At(page, size, 365, 325).ToArgb());
                     Assert.True(AnyDark(page, size, new Rectangle(110, 650, 190, 65)));
                     Assert.False(AnyDark(page, size, new Rectangle(110, 540, 190, 100)));
                 });
@@ -142,6 +145,8 @@ namespace FMIT.Tests
                     // The red selection stretched under the banner.
                     Assert.True(AnyDark(page, size, new Rectangle(200, 30, 450, 80)));
                     Assert.Equal(Color.Red.ToArgb(), At(page, size, 270, 430).ToArgb());
+                    // The 8.5 inch wide page image keeps its half inch: the selection's right edge.
+                    Assert.Equal(Color.Red.ToArgb(), At(page, size, 545, 430).ToArgb());
                 });
                 Assert.Equal(new Rectangle(700, 400, 600, 700), form.printArea);
             }

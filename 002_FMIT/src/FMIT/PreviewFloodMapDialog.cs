@@ -347,7 +347,8 @@ namespace FMIT
                        srcRect.X, srcRect.Y, srcRect.Width, srcRect.Height,							// Source Rectangle
                         bits, bi, 0, rop
                 );
-                if (retVal != 0)
+                // StretchDIBits gives the number of scan lines copied, 0 when it fails.
+                if (retVal == 0)
                 {
                     MessageBox.Show(retVal.ToString());
                 }
@@ -374,9 +375,9 @@ namespace FMIT
                     BestFit = true
                 };
                 ImImage _reducedImage = ris.CreateReducedSizeNonRegulatoryImage();
-                // The (int) cast comes before the ×100, so sizes are whole inches in hundredths.
-                // At 300 dpi, 2610 px gives 8.7", which becomes 800.
-                Rectangle dest = new Rectangle(MARGIN_VALUE_LEFT, MARGIN_VALUE_TOP, ((int)(_reducedImage.Width / _reducedImage.Resolution.X) * 100) + MARGIN_VALUE_LEFT, ((int)(_reducedImage.Height / _reducedImage.Resolution.Y) * 100) + MARGIN_VALUE_TOP);
+                // Sizes are in hundredths of an inch, so at 300 dpi 2610 px gives 8.7", which
+                // becomes 870.
+                Rectangle dest = new Rectangle(MARGIN_VALUE_LEFT, MARGIN_VALUE_TOP, ((int)(_reducedImage.Width / _reducedImage.Resolution.X * 100)) + MARGIN_VALUE_LEFT, ((int)(_reducedImage.Height / _reducedImage.Resolution.Y * 100)) + MARGIN_VALUE_TOP);
                 _reducedImage.Print(e.Graphics, dest);
                 _reducedImage.Dispose();
             }
@@ -449,16 +450,14 @@ namespace FMIT
 
         private void udWidth_ValueChanged(object sender, EventArgs e)
         {
-            // Only whole inches reach the thumbnail sizing, so 8.5 becomes 8. QueryPageSettings
-            // still reads the full decimal value.
-            _defaultPaperSize.Width = (float)((int)udWidth.Value);
+            _defaultPaperSize.Width = (float)udWidth.Value;
 
             HandleThumbnailDisplay();
         }
 
         private void udHeight_ValueChanged(object sender, EventArgs e)
         {
-            _defaultPaperSize.Height = (float)((int)udHeight.Value);
+            _defaultPaperSize.Height = (float)udHeight.Value;
 
             HandleThumbnailDisplay();
         }

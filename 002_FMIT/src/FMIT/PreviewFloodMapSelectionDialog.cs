@@ -88,6 +88,7 @@ namespace FMIT
 			}
 
 			Rectangle originalRect = new Rectangle(0, 0, blankImage.Width, blankImage.Height);
+			blankImage.Dispose();
 
 			// A zero-sized page leaves both thumbnails as empty images instead of scaling to
 			// nothing.
@@ -335,7 +336,11 @@ namespace FMIT
 				result = StretchDIBits(hdc, dstRect.X, -dstRect.Y, dstRect.Width, -dstRect.Height,
 									   srcRect.X, srcRect.Y, srcRect.Width, srcRect.Height, bits,
 									   bitmapInfo, 0, rop);
-				MessageBox.Show(result.ToString());
+				// StretchDIBits gives the number of scan lines copied, 0 when it fails.
+				if (result == 0)
+				{
+					MessageBox.Show(result.ToString());
+				}
 			}
 			catch (Exception)
 			{
@@ -384,9 +389,9 @@ namespace FMIT
 
 			ImImage reducedSizedImage = service.CreateReducedSizeNonRegulatoryImage();
 
-			// Sizes are whole inches times 100, with the inch count cut to an integer first: 1700
-			// px at 200 dpi gives (int)8.5 = 8 in, 800 units, plus the margin.
-			Rectangle destRectPrinting = new Rectangle(MARGIN_VALUE_LEFT, MARGIN_VALUE_TOP, (int)(reducedSizedImage.Width / reducedSizedImage.Resolution.X) * 100 + MARGIN_VALUE_LEFT, (int)(reducedSizedImage.Height / reducedSizedImage.Resolution.Y) * 100 + MARGIN_VALUE_TOP);
+			// Sizes are inches times 100, cut to an integer after scaling: 1700 px at 200 dpi
+			// gives 8.5 in, 850 units, plus the margin.
+			Rectangle destRectPrinting = new Rectangle(MARGIN_VALUE_LEFT, MARGIN_VALUE_TOP, (int)(reducedSizedImage.Width / reducedSizedImage.Resolution.X * 100) + MARGIN_VALUE_LEFT, (int)(reducedSizedImage.Height / reducedSizedImage.Resolution.Y * 100) + MARGIN_VALUE_TOP);
 			reducedSizedImage.Print(e.Graphics, destRectPrinting);
 
 			reducedSizedImage.Dispose();
