@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using PdfSharp.Pdf.IO;
 using Xunit;
@@ -103,6 +104,35 @@ namespace FMIT.Tests
                 Assert.Equal(612, pdf.Pages[0].Height.Point, 0);
             }
 
+            // A file that can't be written: one message, and the dialog stays open.
+            string unwritable = System.IO.Path.Combine(TempFile("no-such-folder"), "excerpt.pdf");
+            int messages = 0;
+            EventHandler closeMessages = (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(open => open.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    messages++;
+                    box.Close();
+                }
+            };
+            using (Form1 form = OpenPanel())
+            using (PreviewFirmetteDialog dialog = form.CreatePreviewFirmetteDialog())
+            {
+                dialog.Show();
+                Application.Idle += closeMessages;
+                try
+                {
+                    // What Print To PDF runs on its worker, then on the dialog's thread.
+                    typeof(PreviewFirmetteDialog).GetMethod("OnCreatePDF", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { unwritable, null, 0, 0 });
+                    typeof(PreviewFirmetteDialog).GetMethod("OnFinishedPDF", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { new TaskCompletionSource<object>(unwritable).Task });
+                }
+                finally
+                {
+                    Application.Idle -= closeMessages;
+                }
+                Assert.Equal(1, messages);
+                Assert.True(dialog.Visible);
+            }
         }
 
         [Fact]

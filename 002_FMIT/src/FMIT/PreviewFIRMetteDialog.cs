@@ -37,6 +37,10 @@ namespace FMIT
         /// A value of 0 or 1 selects the single-page layout; above 1 selects the multi-page one.
         /// </summary>
         private int _tiff_pages = 0;
+        /// <summary>
+        /// The message of the last PDF that could not be made, null when it was made.
+        /// </summary>
+        private string _pdfError = null;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.SplitContainer splitContainer1;
@@ -186,7 +190,13 @@ namespace FMIT
                 return;
             }
 
-            Cursor = Cursors.WaitCursor;
+            Cursor = Cursors.Default;
+            // A failed PDF is reported here, on the UI thread, and the dialog stays open.
+            if (_pdfError != null)
+            {
+                MessageBox.Show(_pdfError);
+                return;
+            }
             MessageBox.Show(string.Format("PDF File Created in {0}.", result.AsyncState));
 
             Close();
@@ -206,6 +216,7 @@ namespace FMIT
             // 2000-pixel bitmap becomes 360 PDF units, which is 5 inches at 72 per inch. _vres
             // must be positive.
             float inchesPerPixel = 72/_vres; 
+            _pdfError = null;
             
             try
             {     
@@ -371,10 +382,16 @@ namespace FMIT
 
                 //Write PDF to the chosen file.
                 doc.createPDF(filename);
+
+                firmetteBitmap.Dispose();
+                northArrowBitmap.Dispose();
+                titleBlockBitmap.Dispose();
+                bitmapForLegalText.Dispose();
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                // OnCreatePDF runs on a worker thread; OnFinishedPDF shows the message.
+                _pdfError = ex.Message.ToString();
             }
         }
 
@@ -425,7 +442,7 @@ namespace FMIT
             var titleBlockHeight = (int)(((_sizeMap["firmettearea"].Height - (_sizeMap["northarrow"].Height + 0.5)) * 100));
             var tbAspectRatio = (float)_sizeMap["titleblock"].Width / (float)_sizeMap["titleblock"].Height;
             var titleBlockRectangle = new Rectangle((int)(_sizeMap["firmettearea"].Width * 100 + MARGIN_VALUE_LEFT), (int)(_sizeMap["northarrow"].Height * 100 + MARGIN_VALUE_TOP), (int)(_sizeMap["northarrow"].Width * 100), titleBlockHeight);
-            var northArrowImage = viewerNorthArrow.Images[0];
+            var northArrowImage = viewerNorthArrow.Images.Count != 0 ? viewerNorthArrow.Images[0] : new ImImage();
             var northArrowRectagle = new Rectangle((int)(_sizeMap["firmettearea"].Width * 100 + MARGIN_VALUE_LEFT), MARGIN_VALUE_TOP, (int)(_sizeMap["northarrow"].Width * 100), (int)(_sizeMap["northarrow"].Height * 100));
             // Sized from the image's own pixels and resolution, so the arrow prints at its native
             // size while the frame on the next line keeps the _sizeMap size. Example: 300 pixels
