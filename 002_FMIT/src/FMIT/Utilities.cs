@@ -94,6 +94,10 @@ namespace FMIT
                     stream.Close();
                 }
             }
+            else
+            {
+                stream.Close();
+            }
 
             return ic;
         }
@@ -152,10 +156,10 @@ namespace FMIT
                     ScaleCommand scale = new ScaleCommand();
                     scale.Width = displayArea.Width;
                     scale.Height = displayArea.Height;
-                    im = scale.Process(displayImage);
-
                     scale.ScaleOption = ScaleOptions.Centered;
                     scale.BestFit = bestFit;
+
+                    im = scale.Process(displayImage);
 
                     return im;
                 }

@@ -140,6 +140,7 @@ namespace F_MIT.Services
             // Dispose resources
             imgPanelNumber.Dispose();
             imgNonRegulatory.Dispose();
+            imgToPrint.Dispose();
 
             // Return the printable image.
             return _imgPrintable;
