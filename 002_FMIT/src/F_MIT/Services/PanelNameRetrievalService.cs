@@ -172,7 +172,7 @@ namespace F_MIT.Services
                 string panelName = string.Empty;
 
                 string bingQuery = string.Format("{0}", "query={0}%20{1}%20{2}%20{3}%20{4}&inclnb=1");
-                string queryString = string.Format(bingQuery, QueryStreetAddress.Replace(" ", "%20").ToString(), QueryCity.Replace(" ", "%20").ToString(), QueryState.ToString(), QueryZip.ToString(), "US");
+                string queryString = string.Format(bingQuery, Uri.EscapeDataString(QueryStreetAddress), Uri.EscapeDataString(QueryCity), QueryState.ToString(), QueryZip.ToString(), "US");
                 SingleBingLocationQuery lookup = new SingleBingLocationQuery(BingMapsKey, new BingParameters(queryString), "nb-EN", "xml");
                 lookup.BaseURL = url;
                 BingLocation loc = lookup.Execute();
