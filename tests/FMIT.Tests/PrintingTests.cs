@@ -89,13 +89,14 @@ namespace FMIT.Tests
         [Fact]
         public void ExcerptSavesAsLandscapePdf()
         {
+            // What Print To PDF runs once a file is chosen.
+            MethodInfo createPdf = typeof(PreviewFirmetteDialog).GetMethod("OnCreatePDF", BindingFlags.Instance | BindingFlags.NonPublic);
             string file = TempFile("excerpt.pdf");
             System.IO.File.Delete(file);
             using (Form1 form = OpenPanel())
             using (PreviewFirmetteDialog dialog = form.CreatePreviewFirmetteDialog())
             {
-                // What Print To PDF runs once a file is chosen.
-                typeof(PreviewFirmetteDialog).GetMethod("OnCreatePDF", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { file, null, 0, 0 });
+                createPdf.Invoke(dialog, new object[] { file, null, 0, 0 });
             }
             using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
             {
@@ -123,7 +124,7 @@ namespace FMIT.Tests
                 try
                 {
                     // What Print To PDF runs on its worker, then on the dialog's thread.
-                    typeof(PreviewFirmetteDialog).GetMethod("OnCreatePDF", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { unwritable, null, 0, 0 });
+                    createPdf.Invoke(dialog, new object[] { unwritable, null, 0, 0 });
                     typeof(PreviewFirmetteDialog).GetMethod("OnFinishedPDF", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { new TaskCompletionSource<object>(unwritable).Task });
                 }
                 finally
