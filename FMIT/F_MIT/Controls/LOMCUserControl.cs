@@ -139,8 +139,7 @@ namespace F_MIT.Controls
                 return;
 
             // give it immediate feedback that the button has been clicked
-            string cachedStatus = "Loading...";
-            SetStatus(cachedStatus);
+            SetStatus("Loading...");
                                   
             UpdateLomcBackgroundWorker.RunWorkerAsync();  
         }

@@ -50,12 +50,7 @@ namespace F_MIT.Services
         private extern static bool InternetGetConnectedState(ref InternetConnectionState_e lpdwFlags, int dwReserved);
         private static bool ValidateRemoteCertificate(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors policyErrors)
         {
-            bool result = false;
-            if (cert.Subject.ToUpper().Contains("msc.fema.gov"))
-            {
-                result = true;
-            }
-            return result;
+            return cert.Subject.ToUpper().Contains("msc.fema.gov");
         }
         /// <summary>
         /// Flags values, so the native call can report several of these ORed together.
@@ -91,10 +86,8 @@ namespace F_MIT.Services
             string url = string.Format(Properties.Settings.Default.FemaPanelFormat, panelName);
 
             HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-            // This setting is process-wide, so it applies to every later request and not just this
-            // one. The numeric casts are needed because the .NET Framework 4.0 enum names only
-            // Ssl3 and Tls.
-            ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | (System.Net.SecurityProtocolType)768 | (System.Net.SecurityProtocolType)3072;
+            // This setting is process-wide, so it applies to every later request, not just this one.
+            ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
             request.KeepAlive = false;
             request.Timeout = 50000;
             request.Proxy = WebRequest.DefaultWebProxy;
@@ -123,7 +116,7 @@ namespace F_MIT.Services
                             while (lomc_match.Success)
                             {
                                 string lomc = lomc_match.Groups["lomc_id"].Value;
-                                lomcs.Add(Convert.ToString(lomc));
+                                lomcs.Add(lomc);
                                 // Resumes just past the previous match, so each occurrence is
                                 // added once and in document order. Duplicates in the response
                                 // stay duplicated.
@@ -169,18 +162,15 @@ namespace F_MIT.Services
                 url = string.Format(FemaPanelAddressFormat,
                     HttpUtility.UrlEncode(address.StreetAddress), HttpUtility.UrlEncode(address.City),
                     address.State, address.Zip);
-                string panelName = string.Empty;
 
-                string bingQuery = string.Format("{0}", "query={0}%20{1}%20{2}%20{3}%20{4}&inclnb=1");
+                string bingQuery = "query={0}%20{1}%20{2}%20{3}%20{4}&inclnb=1";
                 string queryString = string.Format(bingQuery, Uri.EscapeDataString(QueryStreetAddress), Uri.EscapeDataString(QueryCity), QueryState.ToString(), QueryZip.ToString(), "US");
                 SingleBingLocationQuery lookup = new SingleBingLocationQuery(BingMapsKey, new BingParameters(queryString), "nb-EN", "xml");
                 lookup.BaseURL = url;
                 BingLocation loc = lookup.Execute();
                 // When geocoding finds nothing, the result is the literal "0,0". This differs from
                 // the empty string returned when an exception occurs.
-                string query = loc != null ? loc.ToString() : "0,0";
-                panelName = query;
-                return panelName;
+                return loc != null ? loc.ToString() : "0,0";
             }
             catch
             {
@@ -197,7 +187,7 @@ namespace F_MIT.Services
             string gisnfhlQueryOutput = "&f=json&where=&returnGeometry=false&spatialRel=esriSpatialRelIntersects&geometryType=esriGeometryPoint&inSR=4269&outFields=*&";
             try
             {
-                GISNFHLSERVICE_FIRMPAN_QUERY.Append(string.Format("{0}", string.Format("{0}", gisnfhlQueryOutput)));               
+                GISNFHLSERVICE_FIRMPAN_QUERY.Append(gisnfhlQueryOutput);               
 
                 // Degree-minute-second input is converted here and sent longitude first, with the
                 // comma already encoded as %2C. Decimal searches pass the caller's string through
@@ -212,9 +202,7 @@ namespace F_MIT.Services
 
                 GISNFHLServiceLocation loc = lookup.Execute();
                 // A null result throws here, and the catch below turns that into an empty string.
-                string query = loc.ToString();
-
-                return query;
+                return loc.ToString();
                 
             }
             catch
@@ -302,8 +290,7 @@ namespace F_MIT.Services
         public static bool IsUserOnline()
         {
             InternetConnectionState_e e = 0;
-            bool ConnectionState = InternetGetConnectedState(ref e, 0);
-            return ConnectionState;
+            return InternetGetConnectedState(ref e, 0);
         }
     }
 }
