@@ -152,7 +152,7 @@ namespace FMIT
             return returnImage;
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnPrintPDF_Click(object sender, EventArgs e)
         {
             saveFileDialog1.FileName = "floodmap.pdf";
             saveFileDialog1.DefaultExt = "pdf";
@@ -163,9 +163,6 @@ namespace FMIT
             {
                 //Invoke OnCreatePDF.
                 var filenameToSave = saveFileDialog1.FileName;
-                var lastSuccessfulCombinedImage = (Image)null;
-                var lastSuccessfulCombinedImageWidth = 0;
-                var lastSuccessfulCombinedImageHeight = 0;
 
                 var dlg = new CreatePDFDelegate(OnCreatePDF);
 
@@ -175,7 +172,7 @@ namespace FMIT
 
                 // The last argument becomes result.AsyncState, which OnFinishedPDF puts in its
                 // message. OnCreatePDF reads only the filename of the other arguments.
-                dlg.BeginInvoke(filenameToSave, lastSuccessfulCombinedImage, lastSuccessfulCombinedImageWidth, lastSuccessfulCombinedImageHeight, OnFinishedPDF, filenameToSave);
+                dlg.BeginInvoke(filenameToSave, null, 0, 0, OnFinishedPDF, filenameToSave);
             }
         }
 
@@ -250,7 +247,7 @@ namespace FMIT
                 // inchesPerPixel is 36 units at any _vres. Example: firmetteHeight 540 and
                 // northArrowHeight 90 give 540 - (90 + 36) = 414.
                 int northArrowStartPixelY = (int)(firmetteHeight - (northArrowHeight + _vres * 0.5 * inchesPerPixel));
-                var tbAspectRatio = (float) titleBlockWidth/(float) titleBlockHeight;
+                var tbAspectRatio = (float)titleBlockWidth / titleBlockHeight;
 
 
                 // This bitmap is sized in PDF units, not source pixels: the north arrow's width by
@@ -312,29 +309,29 @@ namespace FMIT
 
                     if (_tiff_pages <= 1)
                     {
-                        page.drawRectangle(firmetteWidth + 7, northArrowStartPixelY - 3 + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, northArrowStartPixelY + northArrowHeight + 8 + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
-                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, northArrowStartPixelY + pad + (int)(.5 * _vres * inchesPerPixel), northArrowHeight, northArrowWidth);
+                        page.drawRectangle(firmetteWidth + 7, northArrowStartPixelY - 3 + inchHalf, firmetteWidth + legalWidth + 15, northArrowStartPixelY + northArrowHeight + 8 + inchHalf, pdfColor.Black, pdfColor.White, 1);
+                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, northArrowStartPixelY + pad + inchHalf, northArrowHeight, northArrowWidth);
 
-                        page.drawRectangle(firmetteWidth + 7, frame + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, tbScaledRect.Height + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
+                        page.drawRectangle(firmetteWidth + 7, frame + inchHalf, firmetteWidth + legalWidth + 15, tbScaledRect.Height + inchHalf, pdfColor.Black, pdfColor.White, 1);
 
-                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + (int)(.5 * _vres * inchesPerPixel), tbScaledRect.Height - (pad), northArrowWidth);
+                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + inchHalf, tbScaledRect.Height - pad, northArrowWidth);
                     }
                     
                     if (_tiff_pages > 1)
                     {
                         var startTBStyle = firmetteHeight - (northArrowHeight + inchHalf);
                         
-                        page.drawRectangle(firmetteWidth + 7, titleBlockHeight - 3 + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, startTBStyle + northArrowHeight + 8 + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
-                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, startTBStyle + pad + (int)(.5 * _vres * inchesPerPixel), northArrowHeight, northArrowWidth);
+                        page.drawRectangle(firmetteWidth + 7, titleBlockHeight - 3 + inchHalf, firmetteWidth + legalWidth + 15, startTBStyle + northArrowHeight + 8 + inchHalf, pdfColor.Black, pdfColor.White, 1);
+                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, startTBStyle + pad + inchHalf, northArrowHeight, northArrowWidth);
 
 
-                        page.drawRectangle(firmetteWidth + 7, frame + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, startTBStyle + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
+                        page.drawRectangle(firmetteWidth + 7, frame + inchHalf, firmetteWidth + legalWidth + 15, startTBStyle + inchHalf, pdfColor.Black, pdfColor.White, 1);
 
                         // Centers the unscaled title block in the space below the arrow. Example:
                         // startTBStyle 414 and a height of 300 give an offset of 57.
-                        page.drawRectangle(firmetteWidth + 7, frame + (int)(.5 * _vres * inchesPerPixel) + (startTBStyle - tbWHRect.Height) / 2, firmetteWidth + legalWidth + 15, tbWHRect.Height + (int)(.5 * _vres * inchesPerPixel) + (startTBStyle - tbWHRect.Height) / 2 + 6, pdfColor.Black, pdfColor.White, 1);
+                        page.drawRectangle(firmetteWidth + 7, frame + inchHalf + (startTBStyle - tbWHRect.Height) / 2, firmetteWidth + legalWidth + 15, tbWHRect.Height + inchHalf + (startTBStyle - tbWHRect.Height) / 2 + 6, pdfColor.Black, pdfColor.White, 1);
 
-                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + (int)(.5 * _vres * inchesPerPixel) + (startTBStyle - tbWHRect.Height) / 2, tbWHRect.Height - (pad), northArrowWidth);
+                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + inchHalf + (startTBStyle - tbWHRect.Height) / 2, tbWHRect.Height - pad, northArrowWidth);
                     }
                 
                 } //end 11x17
@@ -345,13 +342,13 @@ namespace FMIT
                     {
                         //.5 inches needed to account for the legal.
                         //Draw north arrow on the title block on the right hand side
-                        page.drawRectangle(firmetteWidth + 7, northArrowStartPixelY - 3 + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, northArrowStartPixelY + northArrowHeight + 8 + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
-                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, northArrowStartPixelY + 5 + (int)(.5 * _vres * inchesPerPixel), northArrowHeight, northArrowWidth);
+                        page.drawRectangle(firmetteWidth + 7, northArrowStartPixelY - 3 + inchHalf, firmetteWidth + legalWidth + 15, northArrowStartPixelY + northArrowHeight + 8 + inchHalf, pdfColor.Black, pdfColor.White, 1);
+                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, northArrowStartPixelY + pad + inchHalf, northArrowHeight, northArrowWidth);
 
                         //Draw title block normally.
                         //.5 inches needed to account for the legal.
-                        page.drawRectangle(firmetteWidth + 7, frame + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, tbScaledRect.Height + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
-                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + (int)(0.5 * _vres * inchesPerPixel), tbScaledRect.Height - (pad), tbScaledRect.Width - (pad));
+                        page.drawRectangle(firmetteWidth + 7, frame + inchHalf, firmetteWidth + legalWidth + 15, tbScaledRect.Height + inchHalf, pdfColor.Black, pdfColor.White, 1);
+                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + inchHalf, tbScaledRect.Height - pad, tbScaledRect.Width - pad);
                     }
 
                     //Reusing the above code for 8.5x14
@@ -360,11 +357,11 @@ namespace FMIT
                     {
                         var startTBStyle = firmetteHeight - (northArrowHeight + inchHalf) ;
 
-                        page.drawRectangle(firmetteWidth + 7, titleBlockHeight - 3 + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, startTBStyle + northArrowHeight + 8 + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
-                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, titleBlockHeight + 5 + (int)(.5 * _vres * inchesPerPixel), northArrowHeight, northArrowWidth);
+                        page.drawRectangle(firmetteWidth + 7, titleBlockHeight - 3 + inchHalf, firmetteWidth + legalWidth + 15, startTBStyle + northArrowHeight + 8 + inchHalf, pdfColor.Black, pdfColor.White, 1);
+                        page.addImage(doc.getImageReference("NorthArrow"), firmetteWidth + 9, titleBlockHeight + pad + inchHalf, northArrowHeight, northArrowWidth);
 
-                        page.drawRectangle(firmetteWidth + 7, frame + (int)(.5 * _vres * inchesPerPixel), firmetteWidth + legalWidth + 15, startTBStyle + (int)(.5 * _vres * inchesPerPixel), pdfColor.Black, pdfColor.White, 1);
-                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + (int)(0.5 * _vres * inchesPerPixel), tbWHRect.Height - (pad), tbWHRect.Width - (pad));
+                        page.drawRectangle(firmetteWidth + 7, frame + inchHalf, firmetteWidth + legalWidth + 15, startTBStyle + inchHalf, pdfColor.Black, pdfColor.White, 1);
+                        page.addImage(doc.getImageReference("TitleBlock"), firmetteWidth + 9, 4 + inchHalf, tbWHRect.Height - pad, tbWHRect.Width - pad);
                     }
 
                 }              
@@ -391,7 +388,7 @@ namespace FMIT
             catch (Exception ex)
             {
                 // OnCreatePDF runs on a worker thread; OnFinishedPDF shows the message.
-                _pdfError = ex.Message.ToString();
+                _pdfError = ex.Message;
             }
         }
 
@@ -428,19 +425,14 @@ namespace FMIT
         /// <param name="e"></param>
         void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
         {
-            var paperWidth = e.PageSettings.PaperSize.Width;
-            var paperHeight = e.PageSettings.PaperSize.Height;
-            
             // _sizeMap holds inches; times 100 gives hundredths of an inch, the default unit of
             // the printer Graphics. The keys "firmettearea", "titleblock" and "northarrow" must be
             // present. Example: a firmette of 7.5 by 9.5 inches prints 750 by 950 at a 15,15
             // offset.
             var firmetteRectangle = new Rectangle(MARGIN_VALUE_LEFT, MARGIN_VALUE_TOP, (int)(_sizeMap["firmettearea"].Width * 100), (int)(_sizeMap["firmettearea"].Height * 100));
-            var titleBlockWidth = (int)(_sizeMap["titleblock"].Width * 100);
             // Firmette height less the north arrow and a half inch for the legal text. Example:
             // 9.5 - (1.5 + 0.5) = 7.5 inches, which is 750.
             var titleBlockHeight = (int)(((_sizeMap["firmettearea"].Height - (_sizeMap["northarrow"].Height + 0.5)) * 100));
-            var tbAspectRatio = (float)_sizeMap["titleblock"].Width / (float)_sizeMap["titleblock"].Height;
             var titleBlockRectangle = new Rectangle((int)(_sizeMap["firmettearea"].Width * 100 + MARGIN_VALUE_LEFT), (int)(_sizeMap["northarrow"].Height * 100 + MARGIN_VALUE_TOP), (int)(_sizeMap["northarrow"].Width * 100), titleBlockHeight);
             var northArrowImage = viewerNorthArrow.Images.Count != 0 ? viewerNorthArrow.Images[0] : new ImImage();
             var northArrowRectagle = new Rectangle((int)(_sizeMap["firmettearea"].Width * 100 + MARGIN_VALUE_LEFT), MARGIN_VALUE_TOP, (int)(_sizeMap["northarrow"].Width * 100), (int)(_sizeMap["northarrow"].Height * 100));
@@ -698,7 +690,7 @@ namespace FMIT
             this.btnPrintPDF.TabIndex = 3;
             this.btnPrintPDF.Text = "Print To PDF";
             this.btnPrintPDF.UseVisualStyleBackColor = true;
-            this.btnPrintPDF.Click += new System.EventHandler(this.button2_Click);
+            this.btnPrintPDF.Click += new System.EventHandler(this.btnPrintPDF_Click);
             // 
             // btnExit
             // 
