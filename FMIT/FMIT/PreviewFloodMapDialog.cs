@@ -111,7 +111,7 @@ namespace FMIT
 
                 // The thumbnail takes the image's share of the page. For example, a 36" wide image
                 // on a 72" wide page gets half the blank page width.
-                Rectangle imageSize = new Rectangle(0, 0, (int)((_imageDimensions.X / (float)_defaultPaperSize.Width) * blankImage.Width), (int)((_imageDimensions.Y / (float)_defaultPaperSize.Height) * blankImage.Height));
+                Rectangle imageSize = new Rectangle(0, 0, (int)((_imageDimensions.X / _defaultPaperSize.Width) * blankImage.Width), (int)((_imageDimensions.Y / _defaultPaperSize.Height) * blankImage.Height));
 
                 _thumbPortrait = Utilities.ScaleImage(imageSize, _thumbPortrait);
                 _thumbPortrait = Utilities.MergeCommand(_thumbPortrait, blankImage.Clone());
@@ -247,10 +247,8 @@ namespace FMIT
         private PointF CalculateImageDimensions()
         {
             // Inches are pixels divided by dots per inch, so 10800 px at 300 dpi gives 36".
-            float x = (_image.Width / _image.Resolution.X);
-            float y = (_image.Height / _image.Resolution.Y);
-            _imageDimensions.X = x;
-            _imageDimensions.Y = y;
+            _imageDimensions.X = _image.Width / _image.Resolution.X;
+            _imageDimensions.Y = _image.Height / _image.Resolution.Y;
             return _imageDimensions;
         }
 
@@ -337,11 +335,11 @@ namespace FMIT
             int retVal = 0;
             try
             {
-                uint rop = 0x00CC0020;	// SRCCOPY
+                uint rop = SRCCOPY;
                 SetStretchBltMode(hDC, COLORONCOLOR);
                 // MM_LOENGLISH makes one logical unit 0.01 inch with y growing upward. That is why
-                // 309 negates the destination Y and height, so the image runs down the page from
-                // dstRect.Y.
+                // the call below negates the destination Y and height, so the image runs down the
+                // page from dstRect.Y.
                 SetMapMode(hDC, MM_LOENGLISH);
                 retVal = StretchDIBits(hDC, dstRect.X, -dstRect.Y, dstRect.Width, -dstRect.Height,	// Destination Rectangle
                        srcRect.X, srcRect.Y, srcRect.Width, srcRect.Height,							// Source Rectangle
@@ -364,7 +362,6 @@ namespace FMIT
 
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
-            Graphics g = e.Graphics;
             if (chkFitToPage.Checked)
             {
                 ReduceImageService ris = new ReduceImageService
@@ -374,12 +371,12 @@ namespace FMIT
                     PanelName = _panelName,
                     BestFit = true
                 };
-                ImImage _reducedImage = ris.CreateReducedSizeNonRegulatoryImage();
+                ImImage reducedImage = ris.CreateReducedSizeNonRegulatoryImage();
                 // Sizes are in hundredths of an inch, so at 300 dpi 2610 px gives 8.7", which
                 // becomes 870.
-                Rectangle dest = new Rectangle(MARGIN_VALUE_LEFT, MARGIN_VALUE_TOP, ((int)(_reducedImage.Width / _reducedImage.Resolution.X * 100)) + MARGIN_VALUE_LEFT, ((int)(_reducedImage.Height / _reducedImage.Resolution.Y * 100)) + MARGIN_VALUE_TOP);
-                _reducedImage.Print(e.Graphics, dest);
-                _reducedImage.Dispose();
+                Rectangle dest = new Rectangle(MARGIN_VALUE_LEFT, MARGIN_VALUE_TOP, ((int)(reducedImage.Width / reducedImage.Resolution.X * 100)) + MARGIN_VALUE_LEFT, ((int)(reducedImage.Height / reducedImage.Resolution.Y * 100)) + MARGIN_VALUE_TOP);
+                reducedImage.Print(e.Graphics, dest);
+                reducedImage.Dispose();
             }
             else
             {
@@ -427,8 +424,8 @@ namespace FMIT
                 else
                 {
                     //Custom size
-                    int width = (int)((decimal)udWidth.Value * 100M);
-                    int height = (int)((decimal)udHeight.Value * 100M);
+                    int width = (int)(udWidth.Value * 100M);
+                    int height = (int)(udHeight.Value * 100M);
                     e.PageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", width, height);
                 }
             }

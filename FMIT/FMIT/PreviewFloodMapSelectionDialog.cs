@@ -76,17 +76,6 @@ namespace FMIT
 
 			ImImage blankImage = CreateBlankPageImage();
 
-			float longestDimension = 0;
-
-			if (_defaultPaperSize.Width > _defaultPaperSize.Height)
-			{
-				longestDimension = _defaultPaperSize.Width;
-			}
-			else
-			{
-				longestDimension = _defaultPaperSize.Height;
-			}
-
 			Rectangle originalRect = new Rectangle(0, 0, blankImage.Width, blankImage.Height);
 			blankImage.Dispose();
 
@@ -116,8 +105,6 @@ namespace FMIT
 			ImImage image = new ImImage(empty);
 			empty.Dispose();
 
-			empty = null;
-			g = null;
 			return image;
 		}
 
@@ -222,18 +209,14 @@ namespace FMIT
 
 		private SizeF GetDefaultPaperSize()
 		{
-			SizeF size = GetSelectedSize();
-			return size;
+			return GetSelectedSize();
 		}
 
 		private PointF CalculateImageDimensions()
 		{
 			// Pixels divided by dots per inch give inches: 3400 px at 200 dpi is 17 in.
-			float cols = _image.Width / _image.Resolution.X;
-			float rows = _image.Height / _image.Resolution.Y;
-
-			_imageDimensions.X = cols;
-			_imageDimensions.Y = rows;
+			_imageDimensions.X = _image.Width / _image.Resolution.X;
+			_imageDimensions.Y = _image.Height / _image.Resolution.Y;
 
 			return _imageDimensions;
 		}
@@ -326,7 +309,7 @@ namespace FMIT
 
 			try
 			{
-				uint rop = (uint)SRCCOPY;
+				uint rop = SRCCOPY;
 				// COLORONCOLOR drops the pixels a shrink removes rather than blending them.
 				SetStretchBltMode(hdc, COLORONCOLOR);
 				SetMapMode(hdc, MM_LOENGLISH);
@@ -377,8 +360,6 @@ namespace FMIT
 
 		private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
 		{
-			Graphics g = e.Graphics;
-
 			// The reduced image is rebuilt on every page event, so preview and print each make
 			// their own copy, and it is disposed once drawn.
 			ReduceImageService service = new ReduceImageService();
@@ -438,7 +419,7 @@ namespace FMIT
 
 		#endregion
 
-		private void btnPreview_Click_1(object sender, EventArgs e)
+		private void btnPreview_Click(object sender, EventArgs e)
 		{
 			printPreviewDialog1.Document = printDocument1;
 			// Mono's preview leaves its own controller on the document, so the next Print would
@@ -664,7 +645,7 @@ namespace FMIT
 			this.btnPreview.TabIndex = 7;
 			this.btnPreview.Text = "Preview";
 			this.btnPreview.UseVisualStyleBackColor = true;
-			this.btnPreview.Click += new System.EventHandler(this.btnPreview_Click_1);
+			this.btnPreview.Click += new System.EventHandler(this.btnPreview_Click);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.ClientSize = new System.Drawing.Size(627, 353);
 			this.Controls.Add(this.btnPreview);
