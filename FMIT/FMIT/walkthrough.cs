@@ -46,11 +46,9 @@ namespace FMIT
             // The resource name must match the embedded resource exactly. Its "F_MIT" prefix is
             // not taken from this class's namespace. If the name is not found,
             // GetManifestResourceStream returns null and the Bitmap constructor throws.
-            System.IO.Stream strm = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen1.jpg");
             // The stream is left open because a GDI+ Bitmap built from a stream needs that stream
             // for the bitmap's whole lifetime.
-            System.Drawing.Bitmap img = new System.Drawing.Bitmap(strm);
-            pbWalk.Image = (System.Drawing.Image)img;
+            pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen1.jpg"));
         }
 
         private void btnNext_Click(object sender, System.EventArgs e)
@@ -95,18 +93,14 @@ namespace FMIT
                     lblWalk.Text = "Welcome to the FEMA FIRMette - Desktop tool. Press Next to begin the Tutorial.\n";
                     // Each call builds a new Bitmap from a new resource stream. Nothing is cached
                     // between visits to a slide.
-                    System.IO.Stream strm = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen1.jpg");
-                    System.Drawing.Bitmap img = new System.Drawing.Bitmap(strm);
-                    pbWalk.Image = (System.Drawing.Image)img;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen1.jpg"));
                     break;
 
                 case 2:
                     lblWalk.Text = "Click on the Open Button to open a new FIRM (Flood Insurance Rate Map). FIRMs are available from the \n";
                     lblWalk.Text += "Map Service Center (MSC) website: http://www.msc.fema.gov or from a CD ordered from the FEMA MSC.  \n";
                     lblWalk.Text += "Both Color (.png) and Black and White (.tif) floodmaps are allowed.  Click next to continue the Tutorial.";
-                    System.IO.Stream strm3 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen2.jpg");
-                    System.Drawing.Bitmap img3 = new System.Drawing.Bitmap(strm3);
-                    pbWalk.Image = (System.Drawing.Image)img3;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen2.jpg"));
                     break;
 
                 case 3:
@@ -114,9 +108,7 @@ namespace FMIT
                     lblWalk.Text += "These are the FIRMette Area, the North Arrow, and the Title Block. \n";
                     lblWalk.Text += "You can move these selections to the area of the FIRM desired.  Click next to continue the Tutorial.";
 
-                    System.IO.Stream strm4 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen3.jpg");
-                    System.Drawing.Bitmap img4 = new System.Drawing.Bitmap(strm4);
-                    pbWalk.Image = (System.Drawing.Image)img4;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen3.jpg"));
                     break;
 
                 case 4:
@@ -124,9 +116,7 @@ namespace FMIT
                     lblWalk.Text += "There are three options for the page size; 8.5\" x 11\", 8.5\" x 14\", 11\" x 17\". \n";
                     lblWalk.Text += "The larger page size allows you to select a larger FIRMette area.  Click next to continue the Tutorial.";
 
-                    System.IO.Stream strm5 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen4.jpg");
-                    System.Drawing.Bitmap img5 = new System.Drawing.Bitmap(strm5);
-                    pbWalk.Image = (System.Drawing.Image)img5;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen4.jpg"));
                     break;
 
                 case 5:
@@ -135,9 +125,7 @@ namespace FMIT
                     lblWalk.Text += "click on the Full View button. It is a good idea to have the image in full view before choosing the \n";
                     lblWalk.Text += "FIRMette selections. Click next to continue the Tutorial.";
 
-                    System.IO.Stream strm6 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen5.jpg");
-                    System.Drawing.Bitmap img6 = new System.Drawing.Bitmap(strm6);
-                    pbWalk.Image = (System.Drawing.Image)img6;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen5.jpg"));
                     break;
 
                 case 6:
@@ -148,9 +136,7 @@ namespace FMIT
                     lblWalk.Text += "and drag the FIRMette selection box to the area you would like.  To start over click on the clear \n";
                     lblWalk.Text += "selections button.  Click next to continue the Tutorial.";
 
-                    System.IO.Stream strm7 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen6.jpg");
-                    System.Drawing.Bitmap img7 = new System.Drawing.Bitmap(strm7);
-                    pbWalk.Image = (System.Drawing.Image)img7;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen6.jpg"));
                     break;
 
                 case 7:
@@ -159,9 +145,7 @@ namespace FMIT
                     lblWalk.Text += "a FIRM panel, not the index page.  These can be found from page 2 onward of the FIRM panel.  You can select the page by clicking \n";
                     lblWalk.Text += "on the dropdown menu in the toolbar. Click next to continue the Tutorial.";
 
-                    System.IO.Stream strm8 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen7.jpg");
-                    System.Drawing.Bitmap img8 = new System.Drawing.Bitmap(strm8);
-                    pbWalk.Image = (System.Drawing.Image)img8;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen7.jpg"));
                     break;
 
                 case 8:
@@ -170,9 +154,7 @@ namespace FMIT
                     lblWalk.Text += "physical printer.  Click on \"Print to PDF\" button to save the FIRMette as a PDF file.  All FIRMettes will print as\n";
                     lblWalk.Text += "landscape by default, there is no need to change this in your printer settings.  Click next to continue the Tutorial.";
 
-                    System.IO.Stream strm9 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen8.jpg");
-                    System.Drawing.Bitmap img9 = new System.Drawing.Bitmap(strm9);
-                    pbWalk.Image = (System.Drawing.Image)img9;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen8.jpg"));
                     break;
 
                 case 9:
@@ -180,9 +162,7 @@ namespace FMIT
                     lblWalk.Text += "This will provide the option to print the entire map to a plotter printer or you can \n";
                     lblWalk.Text += "select the check box in the bottom right corner to select either 8.5 x 11 or 11 x 17. \n";
                     lblWalk.Text += "If either of those are selected then the map will be compressed down to fit on the page.  Click next to continue the Tutorial.";
-                    System.IO.Stream strm10 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen9.jpg");
-                    System.Drawing.Bitmap img10 = new System.Drawing.Bitmap(strm10);
-                    pbWalk.Image = (System.Drawing.Image)img10;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen9.jpg"));
                     break;
 
                 case 10:
@@ -190,9 +170,7 @@ namespace FMIT
                     lblWalk.Text += "To use this option select the Print Selection tool. Once selected you can use the mouse to \n";
                     lblWalk.Text += "select the area you wish to print. Just press and hold the left mouse button and drag to create\n";
                     lblWalk.Text += "a box. Once the button is released the box will turn yellow and a print dialog box will appear.   Click next to continue the Tutorial.";
-                    System.IO.Stream strm11 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen10.jpg");
-                    System.Drawing.Bitmap img11 = new System.Drawing.Bitmap(strm11);
-                    pbWalk.Image = (System.Drawing.Image)img11;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen10.jpg"));
                     break;
 
                 case 11:
@@ -200,9 +178,7 @@ namespace FMIT
                     lblWalk.Text += "These can be downloaded to your PC via the button in the bottom right corner labeled Update LOMCs.\n";
                     lblWalk.Text += "If you have an internet connection then the application will automatically show any LOMCs for the map you have open.\n";
                     lblWalk.Text += "The LOMCs can be opened by double clicking on the one you want to view.";
-                    System.IO.Stream strm12 = myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen11.jpg");
-                    System.Drawing.Bitmap img12 = new System.Drawing.Bitmap(strm12);
-                    pbWalk.Image = (System.Drawing.Image)img12;
+                    pbWalk.Image = new System.Drawing.Bitmap(myAssembly.GetManifestResourceStream("F_MIT.NewFolder1.screen11.jpg"));
                     break;
             }
 
