@@ -125,10 +125,10 @@ namespace FMIT
 			switch( colorDepth )
 			{
 				case ColorDepth.Color:
-					Bounds = new Rectangle(imageWidth - (int) (Dimensions.Width * _hres) - 100, imageHeight - ((int)(Dimensions.Height * _vres) + offset + (int)(250)),(int)(Dimensions.Width * _hres), (int)(Dimensions.Height * _vres) );
+					Bounds = new Rectangle(imageWidth - (int) (Dimensions.Width * _hres) - 100, imageHeight - ((int)(Dimensions.Height * _vres) + offset + 250),(int)(Dimensions.Width * _hres), (int)(Dimensions.Height * _vres) );
 					break;
 				case ColorDepth.BlackandWhite:
-					Bounds = new Rectangle(imageWidth - (int) (Dimensions.Width * _hres) - 100, imageHeight - ((int)(Dimensions.Height * _vres) + offset + (int)(250)),(int)(Dimensions.Width * _hres), (int)(Dimensions.Height * _vres) );
+					Bounds = new Rectangle(imageWidth - (int) (Dimensions.Width * _hres) - 100, imageHeight - ((int)(Dimensions.Height * _vres) + offset + 250),(int)(Dimensions.Width * _hres), (int)(Dimensions.Height * _vres) );
 					break;
 				// FlatMap ignores offset and the 250-pixel margin, so the panel ends flush with
 				// imageHeight.
@@ -136,7 +136,7 @@ namespace FMIT
 					Bounds = new Rectangle(imageWidth - (int)(Dimensions.Width * _hres) - 100, imageHeight - (int)(Dimensions.Height * _vres),(int)(Dimensions.Width * _hres), (int)(Dimensions.Height * _vres) );
 					break;
 				default:
-					Bounds = new Rectangle(imageWidth - (int) (Dimensions.Width * _hres) - 100, imageHeight - ((int)(Dimensions.Height * _vres) + offset + (int)(250)),(int)(Dimensions.Width * _hres), (int)(Dimensions.Height * _vres) );
+					Bounds = new Rectangle(imageWidth - (int) (Dimensions.Width * _hres) - 100, imageHeight - ((int)(Dimensions.Height * _vres) + offset + 250),(int)(Dimensions.Width * _hres), (int)(Dimensions.Height * _vres) );
 					break;
 			}
 

@@ -41,12 +41,11 @@ namespace FMIT
             // A missing, unreadable or non-numeric file is overwritten with "0", so the splash
             // screen is shown.
             string path = System.Windows.Forms.Application.StartupPath + "\\fmit.cfg";
-            string s="0";
             using (System.IO.TextWriter sw = new StreamWriter(path))
             {
-                sw.Write(s);
+                sw.Write("0");
             }
-            m_iPreference=Convert.ToInt32(s);
+            m_iPreference=0;
         }
 	
 

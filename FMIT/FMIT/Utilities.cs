@@ -120,9 +120,8 @@ namespace FMIT
                 // Drops the trailing ", ". This assumes the encoder lists at least one format.
                 sb.Remove(sb.Length - 2, 2);
 
-                string s = imEncoder.ToString();
                 MessageBox.Show(string.Format("The {0} does not support the PixelFormat {1}.\r\n Supported formats are: {2}."
-                                , s, Enum.GetName(pixelFormat.GetType(), pixelFormat), sb));
+                                , imEncoder, Enum.GetName(pixelFormat.GetType(), pixelFormat), sb));
 
                 return false;
             }
@@ -151,17 +150,13 @@ namespace FMIT
                 if (displayArea.Width < displayImage.Width
                     || displayArea.Height < displayImage.Height)
                 {
-                    ImImage im;
-
                     ScaleCommand scale = new ScaleCommand();
                     scale.Width = displayArea.Width;
                     scale.Height = displayArea.Height;
                     scale.ScaleOption = ScaleOptions.Centered;
                     scale.BestFit = bestFit;
 
-                    im = scale.Process(displayImage);
-
-                    return im;
+                    return scale.Process(displayImage);
                 }
                 else
                 {
@@ -187,8 +182,7 @@ namespace FMIT
                 scale.ScaleOption = ScaleOptions.Centered;
                 scale.BestFit = bestFit;
                 
-                ImImage im = scale.Process(displayImage);
-                return im;
+                return scale.Process(displayImage);
             }
 
             return null;

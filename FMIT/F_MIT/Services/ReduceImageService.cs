@@ -148,14 +148,10 @@ namespace F_MIT.Services
 
         private ImImage GetReducedImageStretchedToPage(out Size scaledImageSize)
         {
-            Size printSize = this._printSize;
-            scaledImageSize = new Size(printSize.Width, printSize.Height);
+            scaledImageSize = new Size(_printSize.Width, _printSize.Height);
             
             // Get an image resized to fit exactly inside the printable area.
-            ImImage imImage = null;
-            imImage = FMIT.Utilities.ScaleImage(new Rectangle(0, 0, scaledImageSize.Width - MarginPadding, scaledImageSize.Height - 465), this._fullImage, this._bestFit);           
-
-            return imImage;
+            return FMIT.Utilities.ScaleImage(new Rectangle(0, 0, scaledImageSize.Width - MarginPadding, scaledImageSize.Height - 465), this._fullImage, this._bestFit);
         }
         /// <summary>
         /// Scales by aspect ratio. Portrait pages keep width minus 100, landscape pages keep height
