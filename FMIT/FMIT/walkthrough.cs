@@ -34,7 +34,7 @@ namespace FMIT
         /// the Back and Next buttons are disabled at the ends. Nothing else clamps it. It starts at
         /// 1, which matches the designer setting btnBack.Enabled to false.
         /// </summary>
-        int pagenum = 1;
+        int pagenum = FirstSlideNumber;
       
 
         public walkthrough()
