@@ -366,16 +366,16 @@ namespace FMIT
 
                 }              
                 //Add legal blury.
-                pdfAbstractFont arial = doc.getFontReference(predefinedFont.csCourier);
+                pdfAbstractFont courier = doc.getFontReference(predefinedFont.csCourier);
 
                 // PDF y counts up from the bottom. The five lines sit about 32, 25, 18, 10 and 3
                 // units up, inside the bottom half inch that every block above is shifted clear
                 // of. LegalBlurb.Lines must hold at least five entries.
-                page.addText(legal.Lines[0], firmetteWidth + 8, (int)(.45 * _vres * inchesPerPixel), arial, 6, new pdfColor(0,0,0));
-                page.addText(legal.Lines[1], firmetteWidth + 8, (int)(.35 * _vres * inchesPerPixel), arial, 6, new pdfColor(0, 0, 0));
-                page.addText(legal.Lines[2], firmetteWidth + 8, (int)(.25 * _vres * inchesPerPixel), arial, 6, new pdfColor(0, 0, 0));
-                page.addText(legal.Lines[3], firmetteWidth + 8, (int)(.15 * _vres * inchesPerPixel), arial, 6, new pdfColor(0, 0, 0));
-                page.addText(legal.Lines[4], firmetteWidth + 8, (int)(.05 * _vres * inchesPerPixel), arial, 6, new pdfColor(0, 0, 0));
+                page.addText(legal.Lines[0], firmetteWidth + 8, (int)(.45 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[1], firmetteWidth + 8, (int)(.35 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[2], firmetteWidth + 8, (int)(.25 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[3], firmetteWidth + 8, (int)(.15 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[4], firmetteWidth + 8, (int)(.05 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
 
                 //Write PDF to the chosen file.
                 doc.createPDF(filename);
