@@ -146,11 +146,11 @@ namespace F_MIT.Services
         }
 
         /// <summary>
-        /// Retrieves the panel number from the provided location
+        /// Retrieves the point of the provided address, longitude first, for the panel lookup
         /// </summary>
         /// <param name="address"></param>
         /// <returns></returns>
-        public string GetPanelNameFromAddress(Address address)
+        public string GetPointFromAddress(Address address)
         {
             string QueryStreetAddress = address.StreetAddress;
             string QueryCity = address.City;

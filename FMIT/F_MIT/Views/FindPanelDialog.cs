@@ -70,7 +70,7 @@ namespace F_MIT.Views
             {
                 UserEnteredAddress entered = EnteredAddress;
                 Address address = new Address { StreetAddress = entered.StreetAddress, City = entered.CityTown, State = entered.State, Zip = entered.Zip };
-                string point = service.GetPanelNameFromAddress(address);
+                string point = service.GetPointFromAddress(address);
                 return service.GetPanelNameFromLatitudeLongitude(null, null, true, point);
             }
 
