@@ -212,7 +212,7 @@ namespace FMIT
             // _vres is a float, so this is a float division. At 400 it gives 0.18, and a
             // 2000-pixel bitmap becomes 360 PDF units, which is 5 inches at 72 per inch. _vres
             // must be positive.
-            float inchesPerPixel = 72/_vres; 
+            float pointsPerPixel = 72/_vres; 
             _pdfError = null;
             
             try
@@ -221,38 +221,38 @@ namespace FMIT
                 pdfDocument doc = new pdfDocument("FIRMette - Desktop", "BRAROTRA");
 
                 //PDF page creator
-                pdfPage page = doc.addPage((int)(_dimensions.Height * inchesPerPixel), (int)(_dimensions.Width * inchesPerPixel));  
+                pdfPage page = doc.addPage((int)(_dimensions.Height * pointsPerPixel), (int)(_dimensions.Width * pointsPerPixel));  
 
                 //We need the bitmaps to get the width and height.
 
                 //Firmette Bitmap
                 var firmetteBitmap = viewerFirmetteArea.Images[0].GetBitmapImage();
-                int firmetteWidth = (int)(firmetteBitmap.Width * inchesPerPixel);
-                int firmetteHeight = (int)(firmetteBitmap.Height * inchesPerPixel);
+                int firmetteWidth = (int)(firmetteBitmap.Width * pointsPerPixel);
+                int firmetteHeight = (int)(firmetteBitmap.Height * pointsPerPixel);
 
 
                 //North Arrow Bitmap
                 var northArrowBitmap = viewerNorthArrow.Images[0].GetBitmapImage();
-                int northArrowWidth = (int)(northArrowBitmap.Width * inchesPerPixel);
-                int northArrowHeight = (int)(northArrowBitmap.Height * inchesPerPixel);
+                int northArrowWidth = (int)(northArrowBitmap.Width * pointsPerPixel);
+                int northArrowHeight = (int)(northArrowBitmap.Height * pointsPerPixel);
 
 
                 //Title Block Bitmap
                 var titleBlockBitmap = viewerTitleBlock.Images[0].GetBitmapImage();
-                int titleBlockWidth = (int)(titleBlockBitmap.Width * inchesPerPixel);
-                int titleBlockHeight = (int)(titleBlockBitmap.Height * inchesPerPixel);
+                int titleBlockWidth = (int)(titleBlockBitmap.Width * pointsPerPixel);
+                int titleBlockHeight = (int)(titleBlockBitmap.Height * pointsPerPixel);
 
 
                 // Top of the north arrow, leaving half an inch for the legal text. _vres * 0.5 *
-                // inchesPerPixel is 36 units at any _vres. Example: firmetteHeight 540 and
+                // pointsPerPixel is 36 units at any _vres. Example: firmetteHeight 540 and
                 // northArrowHeight 90 give 540 - (90 + 36) = 414.
-                int northArrowStartPixelY = (int)(firmetteHeight - (northArrowHeight + _vres * 0.5 * inchesPerPixel));
+                int northArrowStartPixelY = (int)(firmetteHeight - (northArrowHeight + _vres * 0.5 * pointsPerPixel));
                 var tbAspectRatio = (float)titleBlockWidth / titleBlockHeight;
 
 
                 // This bitmap is sized in PDF units, not source pixels: the north arrow's width by
                 // half an inch tall.
-                var bitmapForLegalText = new Bitmap(northArrowWidth, (int)(_vres * inchesPerPixel * 0.5));
+                var bitmapForLegalText = new Bitmap(northArrowWidth, (int)(_vres * pointsPerPixel * 0.5));
                 var graphicsForLegalText = Graphics.FromImage(bitmapForLegalText);
 
                 graphicsForLegalText.SmoothingMode = SmoothingMode.AntiAlias;
@@ -289,7 +289,7 @@ namespace FMIT
                 var pad = 5;
                 // This is 36 units (half of 72) for any _vres, give or take float rounding in the
                 // int cast.
-                var inchHalf = (int)((.5) * _vres * inchesPerPixel);
+                var inchHalf = (int)((.5) * _vres * pointsPerPixel);
 
                 //PDF Code for rendering the new PDF elements.
                 page.drawRectangle(frame, frame, firmetteWidth + 7, firmetteHeight + 7, pdfColor.Black, pdfColor.White, 1);
@@ -371,11 +371,11 @@ namespace FMIT
                 // PDF y counts up from the bottom. The five lines sit about 32, 25, 18, 10 and 3
                 // units up, inside the bottom half inch that every block above is shifted clear
                 // of. LegalBlurb.Lines must hold at least five entries.
-                page.addText(legal.Lines[0], firmetteWidth + 8, (int)(.45 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
-                page.addText(legal.Lines[1], firmetteWidth + 8, (int)(.35 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
-                page.addText(legal.Lines[2], firmetteWidth + 8, (int)(.25 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
-                page.addText(legal.Lines[3], firmetteWidth + 8, (int)(.15 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
-                page.addText(legal.Lines[4], firmetteWidth + 8, (int)(.05 * _vres * inchesPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[0], firmetteWidth + 8, (int)(.45 * _vres * pointsPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[1], firmetteWidth + 8, (int)(.35 * _vres * pointsPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[2], firmetteWidth + 8, (int)(.25 * _vres * pointsPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[3], firmetteWidth + 8, (int)(.15 * _vres * pointsPerPixel), courier, 6, pdfColor.Black);
+                page.addText(legal.Lines[4], firmetteWidth + 8, (int)(.05 * _vres * pointsPerPixel), courier, 6, pdfColor.Black);
 
                 //Write PDF to the chosen file.
                 doc.createPDF(filename);
