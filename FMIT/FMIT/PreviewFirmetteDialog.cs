@@ -145,11 +145,7 @@ namespace FMIT
             RotateCommand rotateCommand = new RotateCommand();
             rotateCommand.Angle = 90;
 
-            ImImage returnImage;
-
-            returnImage = rotateCommand.Process(portraitImage);
-
-            return returnImage;
+            return rotateCommand.Process(portraitImage);
         }
 
         private void btnPrintPDF_Click(object sender, EventArgs e)

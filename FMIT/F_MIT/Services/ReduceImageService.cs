@@ -185,12 +185,9 @@ namespace F_MIT.Services
             #endregion
 
             // Get an image resized to fit exactly inside the printable area.
-            ImImage imImage = null;
             // A further 150 pixels come off the height. Images that already fit are left at their
             // size.
-            imImage = FMIT.Utilities.ScaleImageWithBestFit(new Rectangle(0, 0, scaledImageSize.Width,scaledImageSize.Height-150), this.FullImage, false);
-            
-            return imImage;
+            return FMIT.Utilities.ScaleImageWithBestFit(new Rectangle(0, 0, scaledImageSize.Width,scaledImageSize.Height-150), this.FullImage, false);
         }
 
         private ImImage CreateNonRegulatoryImage(string message)
